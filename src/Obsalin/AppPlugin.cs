@@ -1,8 +1,6 @@
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Newtonsoft.Json;
-using Serenity.Services;
-using SunnyUI;
 using Obsalin;
 
 namespace Obsalin

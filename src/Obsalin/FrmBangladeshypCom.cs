@@ -1,5 +1,15 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+using AngleSharp.Html.Parser;
+
+using MiniExcelLibs;
+
+using Newtonsoft.Json;
 
 using Microsoft.Web.WebView2.Core;
 
@@ -34,6 +44,153 @@ namespace Obsalin
         private UIComboTreeView SaveToList;
         private UISymbolButton BtnAddList;
         private UISymbolButton BtnRefreshList;
+
+        private readonly Account Account;
+        private readonly Random Random = new Random();
+
+        public FrmBangladeshypCom(Account account, dynamic frmMenu)
+        {
+            InitializeComponent();
+
+            Account = account;
+            Session = File.Exists(SessionFile)
+                ? JsonConvert.DeserializeObject<AppSession>(File.ReadAllText(SessionFile))
+                : new AppSession(account.Code, account.Id.ToString(), new AppSettings());
+
+            // Saves the session while a run goes on, so that a run cut off can be resumed.
+            timerSaveSetting.Interval = 10000;
+            timerSaveSetting.SynchronizingObject = this;
+            timerSaveSetting.Elapsed += (sender, e) => SaveSession(true);
+        }
+
+        // The saved session of the account, beside the host program.
+        private string SessionFile => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sessions", Account.Code + "_" + Account.Id + ".json");
+
+        public void Start()
+        {
+            InitFilterUrls();
+            Starting();
+        }
+
+        public void ResetCount()
+        {
+            Session.JmlInsert = 0;
+            Session.JmlUpdate = 0;
+            Session.JmlIgnored = 0;
+            SaveSession(false);
+        }
+
+        private void SaveSession(bool updateTime)
+        {
+            if (updateTime) { Session.LastUpdate = DateTime.Now; }
+            Directory.CreateDirectory(Path.GetDirectoryName(SessionFile));
+            File.WriteAllText(SessionFile, JsonConvert.SerializeObject(Session, Formatting.Indented));
+        }
+
+        // Reads the page of each target not yet done and keeps the leads found there.
+        private async void GetDetail()
+        {
+            Progres.Maximum = Session.Targets.Count;
+            Progres.Value = Session.Targets.Count(t => t.IsDone);
+            foreach (var target in Session.Targets.Where(t => !t.IsDone).ToList())
+            {
+                if (!Session.IsProcessing) { break; }
+                await Task.Delay(Random.Next(Session.Cfg.IntervalDetailMin, Session.Cfg.IntervalDetailMax + 1) * 1000);
+                if (IsDisposed) { return; }
+                if (!Session.IsProcessing) { break; }
+
+                Waiting.Visible = true;
+                TimerWaiting.Start();
+                try
+                {
+                    var lead = ReadLead(await Browser.LoadUrl(target.Url), target.Url);
+                    if (IsDisposed) { return; }
+                    if (IsKept(lead))
+                    {
+                        Session.Results.Add(lead);
+                        Result.Datas.Add(lead);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    if (IsDisposed) { return; }
+                    Session.Logs.Add(new Log { Time = DateTime.Now, Message = target.Url + " " + ex.Message });
+                }
+                StopWaiting();
+
+                target.IsDone = true;
+                UpdateProgress();
+            }
+            DoneStop();
+        }
+
+        // The lead of a page: its first h1, tel: link and address.
+        private static Lead ReadLead(string html, string url)
+        {
+            var document = new HtmlParser().ParseDocument(html);
+            var name = document.QuerySelector("h1");
+            if (name == null) { throw new InvalidDataException("No lead on the page."); }
+            return new Lead
+            {
+                Name = name.TextContent.Trim(),
+                Phone = document.QuerySelector("a[href^='tel:']")?.TextContent.Trim() ?? "",
+                Address = document.QuerySelector("address")?.TextContent.Trim() ?? "",
+                Url = url
+            };
+        }
+
+        private bool IsKept(Lead lead)
+        {
+            if (Session.Cfg.IsSaveOnlyHasPhone && lead.Phone.IsNullOrEmpty()) { return false; }
+            if (Session.Cfg.FilterPhoneInitial.IsNullOrEmpty()) { return true; }
+            var initials = Session.Cfg.FilterPhoneInitial.Split(new string[] { "솶" }, StringSplitOptions.None);
+            return initials.Any(initial => lead.Phone.StartsWith(initial, StringComparison.Ordinal));
+        }
+
+        private void BtnProses_Click(object sender, EventArgs e)
+        {
+            if (Session.IsProcessing)
+            {
+                // The run ends after the page in hand, then calls DoneStop.
+                Session.IsProcessing = false;
+                BtnProses.Enabled = false;
+            }
+            else
+            {
+                Starting();
+            }
+        }
+
+        private void BtnOtherOptions_Click(object sender, EventArgs e)
+        {
+            using (var frm = new FrmBangladeshypComSetting(Session))
+            {
+                frm.ShowDialog();
+            }
+            SaveSession(false);
+            InitFilterUrls();
+        }
+
+        private void BtnExportToExcel_Click(object sender, EventArgs e)
+        {
+            using (var dialog = new SaveFileDialog { Filter = "Excel|*.xlsx", FileName = Session.Code + ".xlsx" })
+            {
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    MiniExcel.SaveAs(dialog.FileName, Session.Results, overwriteFile: true);
+                }
+            }
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // A run going on ends without touching the closed form; the session stays saved to resume.
+            timerSaveSetting.Enabled = false;
+            timerSaveToDb.Enabled = false;
+            Session.IsProcessing = false;
+            SaveSession(false);
+            base.OnFormClosed(e);
+        }
 
         private void Starting()
         {

@@ -91,6 +91,28 @@ namespace Obsalin
             Session.Cfg.IsSaveOnlyHasPhone = IsSaveOnlyHasPhone.Checked;
         }
 
+        private void Username_TextChanged(object sender, EventArgs e)
+        {
+            Session.Cfg.Username = Username.Text;
+        }
+
+        // A box that does not hold a whole number leaves its setting as it was.
+        private void Interval_TextChanged(object sender, EventArgs e)
+        {
+            int value;
+            if (int.TryParse(IntervalListMin.Text, out value)) { Session.Cfg.IntervalListMin = value; }
+            if (int.TryParse(IntervalListMax.Text, out value)) { Session.Cfg.IntervalListMax = value; }
+            if (int.TryParse(IntervalNextPageMin.Text, out value)) { Session.Cfg.IntervalNextPageMin = value; }
+            if (int.TryParse(IntervalNextPageMax.Text, out value)) { Session.Cfg.IntervalNextPageMax = value; }
+            if (int.TryParse(IntervalDetailMin.Text, out value)) { Session.Cfg.IntervalDetailMin = value; }
+            if (int.TryParse(IntervalDetailMax.Text, out value)) { Session.Cfg.IntervalDetailMax = value; }
+        }
+
+        private void FilterUrls_TextChanged(object sender, EventArgs e)
+        {
+            Session.Cfg.FilterUrls = FilterUrls.Text;
+        }
+
         private void FilterPhoneInitial_TextChanged(object sender, EventArgs e)
         {
             if (SdhInit) { SetFilterPhoneInitial(); }

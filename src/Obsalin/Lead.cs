@@ -1,0 +1,16 @@
+namespace Obsalin
+{
+    /// <summary>
+    /// A lead read from a target's page.
+    /// </summary>
+    public class Lead
+    {
+        public string Name { get; set; }
+
+        public string Phone { get; set; }
+
+        public string Address { get; set; }
+
+        public string Url { get; set; }
+    }
+}
