@@ -37,7 +37,10 @@ namespace Tests
                 Assert.NotEmpty(phoneFormat);
                 Assert.Equal(phoneFormat, saved.Cfg.PhoneFormat);
 
-                saved = Ui.StartAndWait(plugin, "options");
+                // The Start button starts the run without Start(), so the filter is the one the dialog set.
+                Ui.Find<Button>(plugin.FrmPlugin, "BtnProses").PerformClick();
+                Ui.Until(() => Ui.IsReady(plugin));
+                saved = Ui.Saved("options");
                 Assert.Empty(saved.Results);
                 Assert.Contains(blocked, saved.Logs.Single().Message);
 
