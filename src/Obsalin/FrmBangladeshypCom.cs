@@ -82,7 +82,7 @@ namespace Obsalin
 
         private void SaveSession(bool updateTime)
         {
-            if (updateTime) { Session.LastUpdate = DateTime.Now; }
+            if (updateTime) { Session.LastUpdate = DateTime.UtcNow; }
             Directory.CreateDirectory(Path.GetDirectoryName(SessionFile));
             File.WriteAllText(SessionFile, JsonConvert.SerializeObject(Session, Formatting.Indented));
         }
@@ -201,6 +201,8 @@ namespace Obsalin
                 LimitResults.Enabled = false;
 
                 SaveToList.Enabled = false;
+                BtnAddList.Enabled = false;
+                BtnRefreshList.Enabled = false;
 
                 BtnOtherOptions.Enabled = false;
                 BtnActions.Enabled = false;
@@ -263,7 +265,7 @@ namespace Obsalin
             timerSaveToDb.Enabled = false;
 
             // Agar tetap tersimpang
-            Session.LastUpdate = DateTime.Now;
+            Session.LastUpdate = DateTime.UtcNow;
             SaveSession(false);
         }
 
