@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Text;
 
 internal class Module1
@@ -9,11 +8,10 @@ internal class Module1
         // Callers from any other assembly get null instead of text.
         if (System.Reflection.Assembly.GetExecutingAssembly().FullName == System.Reflection.Assembly.GetCallingAssembly().FullName)
         {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            string sstr = text;
-            for (int tttt = 0; tttt < sstr.Length; tttt++)
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < text.Length; i++)
             {
-                char ch = sstr[tttt];
+                char ch = text[i];
                 // Only the low 16 bits of the key survive the cast to char.
                 sb.Append((char)(ch ^ key));
             }
