@@ -1,10 +1,7 @@
-using System.Diagnostics;
-
 namespace Obsalin
 {
     public class BangladeshypComUser
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private BangladeshypComUserData userData;
 
         public BangladeshypComUserData data
