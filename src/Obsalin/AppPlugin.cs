@@ -1,7 +1,4 @@
 using System.Threading.Tasks;
-using System.Windows.Forms;
-using Newtonsoft.Json;
-using Obsalin;
 
 namespace Obsalin
 {

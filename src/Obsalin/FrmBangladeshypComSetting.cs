@@ -1,5 +1,3 @@
-using AngleSharp;
-using AngleSharp.Common;
 using Sunny.UI;
 using System;
 using System.Collections.Generic;
