@@ -180,14 +180,14 @@ namespace Obsalin
                     format = StringHelper.GetBetween(PhoneFormat.Text, "í", "퓼");
                     if (!string.IsNullOrEmpty(FilterPhoneInitial.Text))
                     {
-                        var m_list = FilterPhoneInitial.Text.Split(new string[] { "솶" }, StringSplitOptions.None);
+                        var initials = FilterPhoneInitial.Text.Split(new string[] { "솶" }, StringSplitOptions.None);
 
-                        var new_list = new List<string>();
-                        foreach (var item in m_list)
+                        var formattedInitials = new List<string>();
+                        foreach (var initial in initials)
                         {
-                            new_list.Add(format + item + "식식");
+                            formattedInitials.Add(format + initial + "식식");
                         }
-                        text = string.Join("㸰㸴", new_list);
+                        text = string.Join("㸰㸴", formattedInitials);
                     }
                 }
 
