@@ -15,7 +15,6 @@ namespace Obsalin
 
             // 플러그인 폼 생성
             this.FrmPlugin = new FrmBangladeshypCom(account, frmMenu);
-            
 
             // 기본 폼 템플릿 생성
             this.FrmTemplate = new FrmTemplate(account, frmMenu, FrmPlugin);

@@ -274,9 +274,6 @@ namespace Obsalin
             Progres.Value += 1;
         }
 
-
-
-
         public static string GetConstant01() => "b6a2ee7a9ac51ffca8aaea86adab15d2";
 
         public static string GetConstant02() => "gb6eeff28g0d64004dbe23788cd3f065";

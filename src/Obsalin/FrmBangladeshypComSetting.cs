@@ -60,16 +60,12 @@ namespace Obsalin
             TranslateForm();
         }
 
-
         private void PhoneFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
             Session.Cfg.PhoneFormat = PhoneFormat.Text;
 
             if (SdhInit) { SetFilterPhoneInitial(); }
         }
-
-
-
 
         private void FrmBangladeshypComSetting_Load(object sender, EventArgs e)
         {
@@ -156,12 +152,7 @@ namespace Obsalin
             LblSecond3.Text = cu.Seconds;
             LblFilterUrls.Text = cu.FilterBlockedUrls;
             BtnReset.Text = cu.ResetDefault;
-
-
-
-
         }
-
 
         public void SetFilterPhoneInitial()
         {
