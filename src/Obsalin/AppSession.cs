@@ -99,17 +99,17 @@ namespace Obsalin
         public List<string> ListIdsStr { get; set; }
 
         /// <summary>
-        /// Gets or sets the the number of new data records.
+        /// Gets or sets the number of new data records.
         /// </summary>
         public int JmlInsert { get; set; }
 
         /// <summary>
-        /// Gets or sets the the number of data records that have existing and changed.
+        /// Gets or sets the number of data records that have existing and changed.
         /// </summary>
         public int JmlUpdate { get; set; }
 
         /// <summary>
-        /// Gets or sets the the number of existing data records that have not changed.
+        /// Gets or sets the number of existing data records that have not changed.
         /// </summary>
         public int JmlIgnored { get; set; }
 
